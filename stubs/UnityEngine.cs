@@ -55,6 +55,7 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
+        public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 
         public void SetActive(bool value)
         {
@@ -233,5 +234,6 @@ namespace UnityEngine
         float alpha = 1;
         public void SetAlpha(float alpha) => this.alpha = alpha;
         public float GetAlpha() => alpha;
+        public override string ToString() => "alpha " + alpha;
     }
 }
