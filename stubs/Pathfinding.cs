@@ -2,18 +2,17 @@
 // object walks straight toward its target.
 using UnityEngine;
 
-namespace Pathfinding
-{
-    public class AIDestinationSetter : MonoBehaviour
-    {
-        public Transform target;
-        /// <summary>Units per second.</summary>
-        public float speed;
+namespace Pathfinding;
 
-        void Update()
-        {
-            if (target != null)
-                transform.position = Vector2.MoveTowards(transform.position, target.position, speed * Time.deltaTime);
-        }
+public class AIDestinationSetter : MonoBehaviour
+{
+    public Transform target;
+    /// <summary>Units per second.</summary>
+    public float speed;
+
+    void Update()
+    {
+        if (target != null)
+            transform.position = Vector2.MoveTowards(transform.position, target.position, speed * Time.deltaTime);
     }
 }
