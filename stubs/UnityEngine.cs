@@ -149,7 +149,6 @@ public struct Vector2
     public static Vector2 right => new Vector2(1, 0);
     public static Vector2 up => new Vector2(0, 1);
     public static Vector2 down => new Vector2(0, -1);
-    public float magnitude => MathF.Sqrt(x * x + y * y);
 
     public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
     public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
@@ -159,9 +158,8 @@ public struct Vector2
 
     public static Vector2 MoveTowards(Vector2 current, Vector2 target, float maxDistanceDelta)
     {
-        Vector2 toward = target - current;
-        float distance = toward.magnitude;
-        return distance <= maxDistanceDelta ? target : current + toward * (maxDistanceDelta / distance);
+        float distance = Vector3.Distance(current, target);
+        return distance <= maxDistanceDelta ? target : current + (target - current) * (maxDistanceDelta / distance);
     }
 
     public override string ToString() => $"({x}, {y})";
