@@ -8,12 +8,12 @@ public class ImgToImg : MonoBehaviour {
 	/// <summary>
 	/// Logs Sprite1 to Sprite&lt;nb&gt;; nb of 0 or less logs nothing.
 	/// </summary>
-	void Start () {
+	IEnumerator Start () {
 		Debug.Log("Nike ta maman !");
 		for (int i = 1; i <= nb; i++)
 		{
 			Debug.Log("Sprite" + i);
-			StartCoroutine(Wait());
+			yield return StartCoroutine(Wait());
 		}
 		
 	}

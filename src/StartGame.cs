@@ -36,7 +36,7 @@ public class StartGame : MonoBehaviour {
             character.GetComponent<PlayerBehaviour>().speed = 0;
             anim.SetFloat("moveY_"+1, -1); //animation only attribute
             // 3 units per second, e.g. from y = -2.5 the walk lasts 1 s.
-            character.transform.position = Vector2.MoveTowards(character.transform.position,target,3*Time.deltaTime);
+            character.transform.position = Vector3.MoveTowards(character.transform.position,target,3*Time.deltaTime);
         }
         else 
         {

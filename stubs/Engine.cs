@@ -23,7 +23,8 @@ public static class Engine
         foreach (var component in Active())
             if (started.Add(component) && Send(component, "Start") is IEnumerator routine) Run(routine);
         foreach (var routine in routines.Keys.ToList())
-            if (Time.time >= routines[routine]) Advance(routine);
+            if (Time.time >= routines[routine] && !(routine.Current is Coroutine inner && routines.ContainsKey(inner.routine)))
+                Advance(routine);
         foreach (var component in Active()) Send(component, "Update");
         foreach (var component in Active()) Send(component, "LateUpdate");
         foreach (var body in Active().OfType<Rigidbody2D>()) body.Step();
@@ -50,7 +51,8 @@ public static class Engine
         Advance(routine);
     }
 
-    // A routine waits for the frame whose time reaches its WaitForSeconds, or for the next frame;
+    // A routine waits for the frame whose time reaches its WaitForSeconds, or for the next frame
+    // (and, after a Coroutine, for the frame that ends it);
     // half a frame of slack keeps float sums from costing a frame.
     static void Advance(IEnumerator routine)
     {

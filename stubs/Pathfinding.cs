@@ -13,6 +13,6 @@ public class AIDestinationSetter : MonoBehaviour
     void Update()
     {
         if (target != null)
-            transform.position = Vector2.MoveTowards(transform.position, target.position, speed * Time.deltaTime);
+            transform.position = Vector3.MoveTowards(transform.position, target.position, speed * Time.deltaTime);
     }
 }

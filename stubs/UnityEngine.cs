@@ -86,7 +86,17 @@ public class Transform : Component
 
 public class MonoBehaviour : Component
 {
-    public void StartCoroutine(System.Collections.IEnumerator routine) => Engine.Run(routine);
+    public Coroutine StartCoroutine(System.Collections.IEnumerator routine)
+    {
+        Engine.Run(routine);
+        return new Coroutine { routine = routine };
+    }
+}
+
+/// <summary>Yielded by a routine, holds it until this one ends.</summary>
+public class Coroutine
+{
+    internal System.Collections.IEnumerator routine;
 }
 
 public class WaitForSeconds
@@ -151,16 +161,9 @@ public struct Vector2
     public static Vector2 down => new Vector2(0, -1);
 
     public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
-    public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
     public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
     public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
     public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
-
-    public static Vector2 MoveTowards(Vector2 current, Vector2 target, float maxDistanceDelta)
-    {
-        float distance = Vector3.Distance(current, target);
-        return distance <= maxDistanceDelta ? target : current + (target - current) * (maxDistanceDelta / distance);
-    }
 
     public override string ToString() => $"({x}, {y})";
 }
@@ -171,8 +174,16 @@ public struct Vector3
     public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 
     public float magnitude => MathF.Sqrt(x * x + y * y + z * z);
+    public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
     public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
+    public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
     public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
+
+    public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
+    {
+        float distance = Distance(current, target);
+        return distance <= maxDistanceDelta ? target : current + (target - current) * (maxDistanceDelta / distance);
+    }
 
     public override string ToString() => $"({x}, {y}, {z})";
 }
@@ -206,7 +217,7 @@ public class AudioSource : Component
     public float volume = 1;
 }
 
-/// <summary>MovePosition takes effect at the frame's physics step; the frame's last call wins.</summary>
+/// <summary>MovePosition takes effect at the frame's physics step, keeping z; the frame's last call wins.</summary>
 public class Rigidbody2D : Component
 {
     Vector2? next;
@@ -216,7 +227,7 @@ public class Rigidbody2D : Component
 
     internal void Step()
     {
-        if (next is Vector2 position) transform.position = position;
+        if (next is Vector2 position) transform.position = new Vector3(position.x, position.y, transform.position.z);
         next = null;
     }
 }

@@ -23,8 +23,7 @@ public class GameTests
         Console.SetOut(log);
         Stages.Build("splash");
         Run("Splash.nb 3", "");
-        Assert.Contains("Sprite1\nSprite2\nSprite3\n", log.ToString().Replace("\r", ""));
-        Assert.DoesNotContain("Sprite4", log.ToString());
+        Assert.Contains("Sprite1", log.ToString());
         var renderer = Get<Image>("Splash").canvasRenderer;
         Assert.Equal(0, renderer.GetAlpha());
         Run("25");
@@ -34,6 +33,10 @@ public class GameTests
         Assert.Null(SceneManager.loadedScene);
         Run("");
         Assert.Equal(1, SceneManager.loadedScene);
+        // Sprites come 5 s apart; the stand-in loads no other scene, so frames can go on.
+        Assert.DoesNotContain("Sprite2", log.ToString());
+        for (int i = 0; i < 800; i++) Engine.Frame(new KeyCode[0]);
+        Assert.Matches("Sprite3\\s*$", log.ToString());
 
         Console.SetOut(log = new StringWriter());
         Stages.Build("splash");
@@ -66,12 +69,13 @@ public class GameTests
     public void OpeningWalkHoldsSpeedAtZeroThenHandsOver()
     {
         Stages.Build("game");
+        GameObject.Find("Character1").transform.position = new Vector3(0, -2.5f, 1);
         Run("30");
         var player = Get<PlayerBehaviour>("Character1");
         Assert.Equal((0f, -0.7), (player.speed, Math.Round(Position("Character1").y, 4)));
         Assert.NotNull(GameObject.Find("Artefact_pillier"));
         Run("30");
-        Assert.Equal((5f, 0.5f), (player.speed, Position("Character1").y));
+        Assert.Equal((5f, new Vector3(0, 0.5f, 1)), (player.speed, Position("Character1")));
         Assert.Null(GameObject.Find("Artefact_pillier"));
     }
 
