@@ -9,7 +9,7 @@ public class StartGame : MonoBehaviour {
     GameObject character;
     Animator anim;
     Vector3 target;
-    bool animatio;
+    bool walking;
 
     void Start ()
     {
@@ -24,13 +24,13 @@ public class StartGame : MonoBehaviour {
         target.y = 0.5f;
         target.z = character.transform.position.z;
 
-        animatio = true;
+        walking = true;
     }
 
     void Update ()
     {
         //is walking until it reaches destination
-        if(character.transform.position.y<0.5&&animatio)
+        if(character.transform.position.y<0.5&&walking)
         {
             // Zero speed keeps the arrow keys from moving it during the walk.
             character.GetComponent<PlayerBehaviour>().speed = 0;
@@ -43,7 +43,7 @@ public class StartGame : MonoBehaviour {
             // Runs every frame after the walk, holding speed at 5.
             character.GetComponent<PlayerBehaviour>().speed = 5;
             Destroy(GameObject.Find("Artefact_pillier"));
-            animatio = false; 
+            walking = false; 
         }               
     }
 }
