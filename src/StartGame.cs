@@ -30,7 +30,7 @@ public class StartGame : MonoBehaviour {
     void Update ()
     {
         //is walking until it reaches destination
-        if(character.transform.position.y<0.5&&walking)
+        if(character.transform.position.y<target.y&&walking)
         {
             // Zero speed keeps the arrow keys from moving it during the walk.
             character.GetComponent<PlayerBehaviour>().speed = 0;
